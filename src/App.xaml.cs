@@ -1,8 +1,6 @@
 using TeltaRel.Helpers;
 using TeltaRel.Interface;
 using TeltaRel.Resx;
-using TeltaRel.Services;
-using TeltaRel.Services.Impl;
 using TeltaRel.ServiceLoc;
 using TeltaRel.View;
 using System;

@@ -17,4 +17,29 @@ namespace TeltaRel.CustomControl
 		Refresh = 3,
 		Reset = 4,
 	}
+
+	/// <summary>
+	/// A Forms Navigating event, with ThisGoBack telling whether the web view can go back.
+	/// </summary>
+	public class CustomNavigationEventArgs : WebNavigatingEventArgs
+	{
+		public CustomNavigationEventArgs(WebNavigatingEventArgs args, bool thisGoBack)
+			: base(args.NavigationEvent, args.Source, args.Url)
+		{
+			ThisGoBack = thisGoBack;
+		}
+
+		public bool ThisGoBack { get; }
+	}
+
+	public class CustomNavigatedEventArgs : WebNavigatedEventArgs
+	{
+		public CustomNavigatedEventArgs(WebNavigatedEventArgs args, bool thisGoBack)
+			: base(args.NavigationEvent, args.Source, args.Url, args.Result)
+		{
+			ThisGoBack = thisGoBack;
+		}
+
+		public bool ThisGoBack { get; }
+	}
 }

@@ -149,6 +149,18 @@ namespace TeltaRel.Helpers
             }
         }
 
+        public async void PopModalPage()
+        {
+            try
+            {
+                await Application.Current.MainPage.Navigation.PopModalAsync();
+            }
+            catch (Exception ex)
+            {
+                DisplayeAlert(AppResources.ErrorAlertTitle, ex.Message);
+            }
+        }
+
         /// <summary>
         /// The caller does not wait for the alert to be dismissed.
         /// </summary>

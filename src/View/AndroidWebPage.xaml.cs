@@ -1,4 +1,3 @@
-using TeltaRel.Utils;
 using TeltaRel.ViewModel;
 using Xamarin.Forms;
 using TeltaRel.Helpers;

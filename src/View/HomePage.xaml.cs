@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using TeltaRel.Helpers;
 using TeltaRel.Resx;
 using TeltaRel.ViewModel;
-using TeltaRel.Service;
 using TeltaRel.Model.ResponseObject;
 
 namespace TeltaRel.View

@@ -1,7 +1,6 @@
 using System;
 using Plugin.Connectivity;
 using TeltaRel.Model;
-using TeltaRel.Services;
 using TeltaRel.Translator;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -7,6 +7,7 @@ using TeltaRel.Interface;
 using TeltaRel.Model;
 using TeltaRel.Resx;
 using TeltaRel.ServiceLoc;
+using MenuItem = TeltaRel.Model.MenuItem;
 
 using Xamarin.Forms;
 

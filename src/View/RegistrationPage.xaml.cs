@@ -1,7 +1,5 @@
 using System;
 using Xamarin.Forms;
-using TeltaRel.Models;
-using TeltaRel.BaseClasses;
 using Xamarin.Forms.Xaml;
 using Plugin.Connectivity;
 using Newtonsoft.Json;
