@@ -67,6 +67,9 @@ namespace TeltaRel.Tests
 
             TapTile(newRoot, "lblCars");
             Assert.Equal("https://www.resortmembers.example/cars%2F?language=2", Phone.OpenedUris[1]);
+
+            app = Harness.Relaunch();
+            Assert.Equal("HOTELES", Harness.Tabs((RootPage)Harness.Current(app)).Children[0].FindByName<Label>("lblHotels").Text);
         }
 
         [Fact]

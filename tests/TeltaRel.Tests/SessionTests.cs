@@ -61,6 +61,12 @@ namespace TeltaRel.Tests
             landing.LoginCommand.Execute(null);
             await Harness.WaitFor(() => Phone.Alerts.Count == 2);
             Assert.Equal("Error: The email or password is incorrect.", Phone.Alerts[1]);
+
+            Service_Point.Services.ApiAddress = "http://127.0.0.1:1/";
+            landing.LoginCommand.Execute(null);
+            await Harness.WaitFor(() => Phone.Alerts.Count == 3);
+            Assert.StartsWith("Error: ", Phone.Alerts[2]);
+            Assert.False(landing.IsBusy);
             Assert.IsType<LandingPage>(Harness.Current(app));
             Assert.Equal("", App.UserID);
         }
