@@ -102,14 +102,15 @@ namespace TeltaRel.Helpers
                 var viewType = ResolvePage("RootPage");
                 var page = Activator.CreateInstance(viewType);
 
-                // On Android the new page is pushed and the old bottom page removed; other
+                // On Android the new page is pushed and the old pages removed; other
                 // platforms replace MainPage with a new NavigationPage.
                 if (Device.RuntimePlatform == Device.Android)
                 {
-                    // This is read before the push, so index 0 is still the old root page.
-                    var currentPage = Application.Current.MainPage.Navigation.NavigationStack.ElementAt(0);
+                    // This is read before the push, so it holds every old page below the new one.
+                    var currentPages = Application.Current.MainPage.Navigation.NavigationStack.ToList();
                     await Application.Current.MainPage.Navigation.PushAsync(page as Page);
-                    Application.Current.MainPage.Navigation.RemovePage(currentPage);
+                    foreach (var currentPage in currentPages)
+                        Application.Current.MainPage.Navigation.RemovePage(currentPage);
                 }
                 else
                 {
@@ -133,9 +134,10 @@ namespace TeltaRel.Helpers
 
                 if (Device.RuntimePlatform == Device.Android)
                 {
-                    var currentPage = Application.Current.MainPage.Navigation.NavigationStack.ElementAt(0);
+                    var currentPages = Application.Current.MainPage.Navigation.NavigationStack.ToList();
                     await Application.Current.MainPage.Navigation.PushAsync(page as Page);
-                    Application.Current.MainPage.Navigation.RemovePage(currentPage);
+                    foreach (var currentPage in currentPages)
+                        Application.Current.MainPage.Navigation.RemovePage(currentPage);
                 }
                 else
                 {

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using PhonePlatform;
+using TeltaRel.Helpers;
 using TeltaRel.View;
 using TeltaRel.ViewModel;
 using Xamarin.Forms;
@@ -103,11 +104,13 @@ namespace TeltaRel.Tests
 
             app.SendResume();
             Assert.IsType<RootPage>(Harness.Current(app));
+            NavigationServices.Instance.NavigateToPage("MemberGuidePage");
 
             Harness.AgeLogin(TimeSpan.FromMinutes(11));
             app.SendResume();
             await Harness.WaitFor(() => Harness.Current(app) is LandingPage);
             Assert.Equal("", App.UserID);
+            Assert.Single(app.MainPage.Navigation.NavigationStack);
         }
     }
 }

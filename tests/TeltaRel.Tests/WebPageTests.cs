@@ -54,6 +54,7 @@ namespace TeltaRel.Tests
             page.SendBackButtonPressed();
             await Harness.WaitFor(() => Harness.Current(app) is RootPage);
             Assert.NotSame(root, Harness.Current(app));
+            Assert.Single(app.MainPage.Navigation.NavigationStack);
             Assert.Equal(1, wentBack);
         }
     }
