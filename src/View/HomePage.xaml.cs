@@ -22,7 +22,7 @@ namespace TeltaRel.View
             InitializeResources();
 
             // The title icon is set only on iOS.
-            if (Device.RuntimePlatform.Equals("iOS"))
+            if (Device.RuntimePlatform.Equals(Device.iOS))
                 NavigationPage.SetTitleIconImageSource(this, "ico_AppIconNavigationBar");
         }
 

@@ -16,7 +16,7 @@ namespace TeltaRel.View
 
             // The logo goes in the navigation bar on iOS only; other platforms keep the default
             // title.
-            if (Device.RuntimePlatform.Equals("iOS"))
+            if (Device.RuntimePlatform.Equals(Device.iOS))
             {
                 NavigationPage.SetTitleIconImageSource(this, "ico_AppIconNavigationBar");
             }

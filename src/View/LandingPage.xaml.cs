@@ -15,7 +15,7 @@ namespace TeltaRel.View
 
             // Android stretches the background to fill the page; other platforms keep its aspect
             // ratio.
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
                 bgimage.Aspect = Aspect.Fill;
             else
             {
@@ -39,7 +39,7 @@ namespace TeltaRel.View
         {
             try
             {
-                if (Device.Idiom.Equals(TargetIdiom.Tablet) && Device.RuntimePlatform.Equals("iOS"))
+                if (Device.Idiom.Equals(TargetIdiom.Tablet) && Device.RuntimePlatform.Equals(Device.iOS))
                 {
                     if (this.Width > this.Height)
                     {
