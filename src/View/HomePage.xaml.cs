@@ -154,7 +154,7 @@ namespace TeltaRel.View
             {
                 // The site checks the token and then follows RedirectURL. Section paths are
                 // appended below as an already-encoded value, for example "%2Fcruises%2F".
-                source = $"{"https://www.resortmembers.example/"}{"vacationclub/logincheck.aspx?Token="}{token}";
+                source = $"https://www.resortmembers.example/vacationclub/logincheck.aspx?Token={token}";
             } 
             else
             {
@@ -173,7 +173,7 @@ namespace TeltaRel.View
                     } 
                     else
                     {
-                        source = $"{source}{"rentals%2F"}";
+                        source = $"{source}rentals%2F";
                     }
                     viewModel.Title = AppResources.HotelsLabel;
                     break;
@@ -185,7 +185,7 @@ namespace TeltaRel.View
                     }
                     else
                     {
-                        source = $"{source}{"cruises%2F"}";
+                        source = $"{source}cruises%2F";
                     }
                     viewModel.Title = AppResources.CruisesLabel;
                     break;
@@ -197,7 +197,7 @@ namespace TeltaRel.View
                     }
                     else
                     {
-                        source = $"{source}{"cars%2F"}";
+                        source = $"{source}cars%2F";
                     }
                     viewModel.Title = AppResources.CarsLabel;
                     break;
@@ -209,7 +209,7 @@ namespace TeltaRel.View
                     }
                     else
                     {
-                        source = $"{source}{"activities%2F"}";
+                        source = $"{source}activities%2F";
                     }
                     viewModel.Title = AppResources.ActiviteLabel;
                     break;
@@ -221,7 +221,7 @@ namespace TeltaRel.View
                     }
                     else
                     {
-                        source = $"{source}{"marketplace%2F"}";
+                        source = $"{source}marketplace%2F";
                     }
                     viewModel.Title = AppResources.MarketPlaceLabel;
                     break;
@@ -233,7 +233,7 @@ namespace TeltaRel.View
                     }
                     else
                     {
-                        source = $"{source}{"homes%2F"}";
+                        source = $"{source}homes%2F";
                     }
                     viewModel.Title = AppResources.VacationHomesLabel;
                     break;
@@ -247,7 +247,7 @@ namespace TeltaRel.View
                     }
                     else
                     {
-                        source = $"{source}{"reservations%2F"}";
+                        source = $"{source}reservations%2F";
                     }
                     
                     viewModel.Title = AppResources.ViewReservations;
@@ -259,7 +259,7 @@ namespace TeltaRel.View
                     }
                     else
                     {
-                        source = $"{source}{"flights%2F"}";
+                        source = $"{source}flights%2F";
                     }
                     viewModel.Title = AppResources.FlightsLabel;
                     break;
@@ -276,17 +276,17 @@ namespace TeltaRel.View
             if (!App.ISWebRequested)
             {
                 // First hit only. Example:
-                // "…/logincheck.aspx?Token=abc&RedirectURL=%2Frentals%2F?language=en%26MobileApp=true".
+                // "…/logincheck.aspx?Token=abc&RedirectURL=%2Frentals%2F?language=1%26MobileApp=true".
                 // The "&" is written as %26 so MobileApp stays inside the RedirectURL value rather
                 // than becoming a separate outer parameter.
-                Source = $"{Source}{"?language="}{App.UserLanguage}{"%26MobileApp=true"}";
+                Source = $"{Source}?language={App.UserLanguage}%26MobileApp=true";
                 App.LanguageChanged = false;
             }
             else if (App.LanguageChanged)
             {
                 // Later hits carry the language only when it changed since the last opened URL.
                 // Clearing the flag means it is sent once per change.
-                Source = $"{Source}{"?language="}{App.UserLanguage}";
+                Source = $"{Source}?language={App.UserLanguage}";
                 App.LanguageChanged = false;
             }
             return Source;
