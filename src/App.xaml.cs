@@ -166,7 +166,7 @@ namespace TeltaRel
                     // default of 1 also applies after ClearToken.
                     return (int)Application.Current.Properties["UserLanguage"];
                 }
-                return 1;
+                return (int)Enums.LanguageEnum.English;
             }
             set
             {
