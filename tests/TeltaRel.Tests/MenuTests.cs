@@ -9,7 +9,7 @@ using Xunit;
 namespace TeltaRel.Tests
 {
     /// <summary>
-    /// Jobs 3 to 5: the home tiles and the side menu.
+    /// The home tiles and the side menu.
     /// </summary>
     public class MenuTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace TeltaRel.Tests
 {
     /// <summary>
-    /// Jobs 6 and 7: the Profile tab and the four information pages.
+    /// The Profile tab and the four information pages.
     /// </summary>
     public class ProfileTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace TeltaRel.Tests
 {
     /// <summary>
-    /// Job 9: the registration screen, shown modally as a caller would.
+    /// The registration screen, shown modally as a caller would.
     /// </summary>
     public class RegistrationTests
     {

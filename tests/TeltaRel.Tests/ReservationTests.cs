@@ -9,7 +9,7 @@ using Xunit;
 namespace TeltaRel.Tests
 {
     /// <summary>
-    /// Job 8: the Reservations tab.
+    /// The Reservations tab.
     /// </summary>
     public class ReservationTests
     {

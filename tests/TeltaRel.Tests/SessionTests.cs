@@ -10,7 +10,7 @@ using Xunit;
 namespace TeltaRel.Tests
 {
     /// <summary>
-    /// Jobs 1 and 2: launch, sign in, and the ten-minute session rule.
+    /// Launch, sign in, and the ten-minute session rule.
     /// </summary>
     public class SessionTests
     {

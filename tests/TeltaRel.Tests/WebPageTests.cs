@@ -9,7 +9,7 @@ using Xunit;
 namespace TeltaRel.Tests
 {
     /// <summary>
-    /// Job 10: the in-app web pages, opened as a caller would.
+    /// The in-app web pages, opened as a caller would.
     /// </summary>
     public class WebPageTests
     {
